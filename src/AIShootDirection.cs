@@ -1,0 +1,9 @@
+using FPSControl;
+
+public enum AIShootDirection
+{
+	Right = 0,
+	Left,
+	Forward,
+	Backward
+}

@@ -1,0 +1,8 @@
+using FPSControl;
+
+public enum Accuracy
+{
+	Poor = 0,
+	Medium,
+	High
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class EnemyReachedTarget : MonoBehaviour
+{	
+	public object enemyLayer;
+	public object playerLayer;
+	
+	void Start()
+	{
+		enemyLayer = LayerMask.NameToLayer("Enemy");
+		playerLayer = LayerMask.NameToLayer("Player");
+	}
+	
+	
+	void OnTriggerEnter(Collider target)
+	{	
+		//Stores the recieved trigger
+		GameObject go = target.gameObject;
+		
+		//If the trigger is an Enemy
+		if(object.Equals(go.layer, enemyLayer))
+		{
+			Variables.npcCounter += 1;
+			CharacterClonner.createRandomRunningChar();
+			
+			// Destroy the trigger
+			Destroy(go);
+		}
+		
+		//If the trigger is the player
+		if (object.Equals(go.layer, playerLayer))
+		{
+			if (Variables.canEnterAlep == true)
+				Variables.endOption = 2;
+		}
+	}
+}
