@@ -28,7 +28,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		internal static List<Collider> Colliders() =>
-			Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<Collider>()).Where(c => c.enabled).ToList();
+			Engine.Active<Collider>().Where(c => c.enabled).ToList();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
@@ -62,7 +62,7 @@ namespace UnityEngine
 		public float orthographicSize = 5, fieldOfView = 60;
 
 		public static Camera main =>
-			Engine.objects.Where(go => go.activeInHierarchy && go.tag == "MainCamera").Select(go => go.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+			Engine.Active<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera");
 
 		public int pixelWidth => Screen.width;
 

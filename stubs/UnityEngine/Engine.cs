@@ -34,7 +34,7 @@ namespace UnityEngine
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			frame++;
-			foreach (var b in Behaviours())
+			foreach (var b in Active<MonoBehaviour>())
 				if (Alive(b) && b.enabled && started.Add(b))
 					Call(b, "Start");
 			Each("Update");
@@ -68,17 +68,18 @@ namespace UnityEngine
 		public static void DrawGizmos(Camera camera)
 		{
 			Camera.current = camera;
-			foreach (var b in Behaviours())
+			foreach (var b in Active<MonoBehaviour>())
 				Call(b, "OnDrawGizmos");
 			Camera.current = null;
 		}
 
-		static List<MonoBehaviour> Behaviours() =>
-			objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+		/// <summary>The components of type T on active scene objects.</summary>
+		internal static List<T> Active<T>() =>
+			objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToList();
 
 		static void Each(string method)
 		{
-			foreach (var b in Behaviours())
+			foreach (var b in Active<MonoBehaviour>())
 				if (Alive(b) && b.enabled && started.Contains(b))
 					Call(b, method);
 		}

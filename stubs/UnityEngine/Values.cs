@@ -127,8 +127,8 @@ namespace UnityEngine
 			get
 			{
 				for (var t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody>() != null)
-						return t.GetComponent<Rigidbody>();
+					if (t.GetComponent<Rigidbody>() is Rigidbody body)
+						return body;
 				return null;
 			}
 		}
