@@ -141,7 +141,7 @@ public class AIGunLogic : MonoBehaviour
 		}
 		if (this._muzzleBlast != null)
 		{
-			this._muzzleBlast.SetActive(this._muzzleBlastLight.intensity > 0f);
+			this._muzzleBlast.SetActive(this._muzzleBlastLight != null && this._muzzleBlastLight.intensity > 0f);
 		}
 	}
 
@@ -266,8 +266,14 @@ public class AIGunLogic : MonoBehaviour
 				}
 				if (this._usesAmmo)
 				{
-					this._muzzleBlast.SetActive(true);
-					this._muzzleBlastLight.intensity = this._blastInsensity;
+					if (this._muzzleBlast != null)
+					{
+						this._muzzleBlast.SetActive(true);
+					}
+					if (this._muzzleBlastLight != null)
+					{
+						this._muzzleBlastLight.intensity = this._blastInsensity;
+					}
 				}
 				if (this._usesAmmo)
 				{

@@ -60,7 +60,7 @@ public class GameGUI : MonoBehaviour
 		if(Input.GetKey("escape"))
 			Application.Quit();
 		
-		if(Variables.endOption == 2) 
+		if(Variables.endOption == 2 && Variables.fadeOutStarted == false) 
 		{
 			NextScene();
 		}
@@ -173,6 +173,7 @@ public class GameGUI : MonoBehaviour
 	}
 	
 	void LoadFadeOut () {
+		Variables.fadeInStarted = false;
 		Variables.fadeOutStarted = true;
 		Debug.Log("fade out comecou!");
 	}

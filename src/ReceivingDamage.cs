@@ -50,7 +50,7 @@ public class ReceivingDamage : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// handle our raycast
-		if(Input.GetMouseButtonDown(0))
+		if(Input.GetMouseButtonDown(0) && !_isDead)
 		{
 			// build a ray based on the position of the mouse
 			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);

@@ -27,6 +27,9 @@ public class Variables : MonoBehaviour
 		npcCounter = 0;
 		deadNPCs = 0;
 		counter = 0;
+		endOption = 0;
+		
+		canEnterAlep = true;
 		
 		timer = 38;
 		

@@ -15,8 +15,6 @@ public abstract class Fixture
 		PlayerPrefs.DeleteAll();
 		GUI.drawn.Clear();
 		Gizmos.drawn.Clear();
-		Variables.endOption = 0;
-		Variables.canEnterAlep = true;
 		Application.isPlaying = true;
 		Application.loadedLevel = 0;
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

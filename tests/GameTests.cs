@@ -126,6 +126,19 @@ public class GameTests : Fixture
 	}
 
 	[Fact]
+	public void NextRoundStartsWithTheAlepOpenAndNoEnding()
+	{
+		Example.Build();
+		Do("wait 0.1", "click 512 384", "send Game IGiveUp");
+		Engine.Reset();
+		Example.Build();
+		Do("wait 0.1");
+		Assert.Equal(0, Variables.endOption);
+		Do("move Player 209.5 0.5 320", "wait 0.1");
+		Assert.Equal(2, Variables.endOption);
+	}
+
+	[Fact]
 	public void ShotTeacherDiesAndIsReplaced()
 	{
 		Example.Build();
@@ -150,6 +163,12 @@ public class GameTests : Fixture
 		Do("wait 34");
 		Assert.Null(teacher.GetComponent<Animator>());
 		Assert.Null(teacher.GetComponent<DataController>());
+		var console = System.Console.Out;
+		var output = new System.IO.StringWriter();
+		System.Console.SetOut(output);
+		Do("click 512 384");
+		System.Console.SetOut(console);
+		Assert.DoesNotContain("destroyed", output.ToString());
 	}
 
 	[Theory]

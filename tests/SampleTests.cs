@@ -120,6 +120,20 @@ public class SampleTests : Fixture
 		Assert.Equal(3 * 5f / 1.5f, Damage(), 4);
 	}
 
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void GunFiresWithoutAMuzzleLightOrBlast(bool blast)
+	{
+		var gun = Gun();
+		gun._muzzleBlastLight = null;
+		if (!blast)
+			gun._muzzleBlast = null;
+		Fire(gun);
+		Assert.Equal(199f, gun.dataController.current);
+		Assert.False(blast && gun._muzzleBlast.activeInHierarchy);
+	}
+
 	[Fact]
 	public void EmptyGunOnlyClicksAndKeepsItsAmmoOnEquip()
 	{

@@ -103,7 +103,11 @@ namespace UnityEngine
 
 		public Transform transform => gameObject.transform;
 
-		public override string name { get => gameObject.name; set => gameObject.name = value; }
+		public override string name
+		{
+			get => gameObject.components.Contains(this) ? gameObject.name : throw new InvalidOperationException("The " + GetType().Name + " has been destroyed.");
+			set => gameObject.name = value;
+		}
 
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
