@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using FPSControl;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// AI weapon that fires a raycast from _1stShootFrom toward _1stShootTo. Firing is limited by fire

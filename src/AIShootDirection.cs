@@ -1,5 +1,3 @@
-using FPSControl;
-
 public enum AIShootDirection
 {
 	Right = 0,

@@ -1,5 +1,3 @@
-using FPSControl;
-
 public enum Accuracy
 {
 	Poor = 0,

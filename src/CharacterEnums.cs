@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Character state enum.
 /// </summary>

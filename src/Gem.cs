@@ -1,15 +1,9 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class Gem : MonoBehaviour
 {
-	public Gem()
-	{
-	}
-
 	/// <summary>
 	/// Makes the collider solid and adds a Rigidbody only when missing, so repeated drops add none
 	/// twice.

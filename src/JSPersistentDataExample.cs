@@ -1,16 +1,11 @@
 using System;
 using FPSControl.Data;
 using UnityEngine;
-using Boo.Lang;
 using Boo.Lang.Runtime;
 
 [Serializable]
 public class JSDataExample
 {
-	public JSDataExample()
-	{
-	}
-
 	public string MyString;
 
 	public float MyFloat;
@@ -19,10 +14,6 @@ public class JSDataExample
 [Serializable]
 public class JSPersistentDataExample : MonoBehaviour
 {
-	public JSPersistentDataExample()
-	{
-	}
-
 	/// <summary>
 	/// Looks for the record under JS_TEST and Test1. If it is found it is read and logged;
 	/// otherwise it is created with sample values, so a later run logs what an earlier one wrote.

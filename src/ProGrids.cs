@@ -1,7 +1,5 @@
 using System;
-using System.Security;
 using UnityEngine;
-using Boo.Lang;
 using Boo.Lang.Runtime;
 
 /// <summary>

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Declares no fields or methods, so it adds no behaviour of its own.
@@ -9,7 +7,4 @@ using Boo.Lang.Runtime;
 [Serializable]
 public class ShockTrooperAI : MonoBehaviour
 {
-	public ShockTrooperAI()
-	{
-	}
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class SkinnedMeshHide : MonoBehaviour
@@ -12,10 +10,6 @@ public class SkinnedMeshHide : MonoBehaviour
 	public float _showTime;
 
 	public float _hideTime;
-
-	public SkinnedMeshHide()
-	{
-	}
 
 	/// <summary>
 	/// Hides the mesh on every enable. _meshToHide must be assigned.
