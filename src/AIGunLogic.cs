@@ -211,14 +211,14 @@ public class AIGunLogic : MonoBehaviour
 				{
 					// This vector is not normalised, so the force grows with the distance between
 					// the two transforms.
-					Vector3 vector = this._1stShootTo.position - this._1stShootFrom.position;
-					if (Physics.Raycast(this._1stShootFrom.position, vector, out this._hit, this._weaponMaxRange, this._layerMask))
+					Vector3 direction = this._1stShootTo.position - this._1stShootFrom.position;
+					if (Physics.Raycast(this._1stShootFrom.position, direction, out this._hit, this._weaponMaxRange, this._layerMask))
 					{
 						Vector3 point = this._hit.point;
 						Quaternion rotation = Quaternion.FromToRotation(Vector3.up, this._hit.normal);
 						if (this._hit.rigidbody != null)
 						{
-							this._hit.rigidbody.AddForceAtPosition(this._force * vector, point);
+							this._hit.rigidbody.AddForceAtPosition(this._force * direction, point);
 						}
 						// No holes on tags containing "Interact", or on Player, NoBulletHoles or
 						// Untagged. The hole is parented to the hit object so it moves with it.
@@ -234,20 +234,20 @@ public class AIGunLogic : MonoBehaviour
 						}
 						// With the default 5 damage: Poor gives 2.5, Medium gives about 3.33, and
 						// any other accuracy gives the full 5.
-						float num = this._damage;
+						float damage = this._damage;
 						if (this.accuracy == Accuracy.Poor)
 						{
-							num /= 2f;
+							damage /= 2f;
 						}
 						else if (this.accuracy == Accuracy.Medium)
 						{
-							num /= 1.5f;
+							damage /= 1.5f;
 						}
 						// DontRequireReceiver lets hits on objects without ApplyDamage pass
 						// silently.
 						this._hit.collider.SendMessageUpwards("ApplyDamage", new DamageSource
 						{
-							damageAmount = num,
+							damageAmount = damage,
 							fromPosition = this._1stShootFrom.position,
 							appliedToPosition = point,
 							sourceObject = this._weaponOwner,
@@ -259,8 +259,8 @@ public class AIGunLogic : MonoBehaviour
 				if (this._fireAudioList.Length != 0)
 				{
 					// The int Range excludes the upper bound, so any clip index is valid.
-					int num2 = UnityEngine.Random.Range(0, this._fireAudioList.Length);
-					this._audioSrcFire1.PlayOneShot(this._fireAudioList[num2]);
+					int clipIndex = UnityEngine.Random.Range(0, this._fireAudioList.Length);
+					this._audioSrcFire1.PlayOneShot(this._fireAudioList[clipIndex]);
 				}
 				if (this._usesAmmo)
 				{
@@ -296,7 +296,7 @@ public class AIGunLogic : MonoBehaviour
 	public virtual bool BurstPause()
 	{
 		bool result = false;
-		if (this._burstMax > 0 && this._burstDelay > 0f && (float)this._burstCount == (float)this._burstMax)
+		if (this._burstMax > 0 && this._burstDelay > 0f && this._burstCount == this._burstMax)
 		{
 			result = true;
 			if (this._burstTimer <= 0f)
@@ -367,14 +367,13 @@ public class AIGunLogic : MonoBehaviour
 	public virtual Vector3 ReturnShootDirection()
 	{
 		Vector3 result = Vector3.forward;
-		AIShootDirection shootDirection = this._shootDirection;
-		if (shootDirection != AIShootDirection.Right)
+		if (this._shootDirection != AIShootDirection.Right)
 		{
-			if (shootDirection != AIShootDirection.Left)
+			if (this._shootDirection != AIShootDirection.Left)
 			{
-				if (shootDirection != AIShootDirection.Forward)
+				if (this._shootDirection != AIShootDirection.Forward)
 				{
-					if (shootDirection == AIShootDirection.Backward)
+					if (this._shootDirection == AIShootDirection.Backward)
 					{
 						result = Vector3.back;
 					}

@@ -122,38 +122,36 @@ public class ProGrids : MonoBehaviour
 	/// </summary>
 	public virtual void CalcScreenSegs(int axisIndex)
 	{
-		Vector3 vector = default(Vector3);
-		Vector3 vector2 = default(Vector3);
-		vector = Camera.current.ScreenToWorldPoint(new Vector3(0f, 0f, 0f));
-		vector2 = Camera.current.ScreenToWorldPoint(new Vector3(Camera.current.pixelWidth, Camera.current.pixelHeight, 0f));
-		float num = default(float);
-		float num2 = default(float);
+		Vector3 bottomLeft = Camera.current.ScreenToWorldPoint(new Vector3(0f, 0f, 0f));
+		Vector3 topRight = Camera.current.ScreenToWorldPoint(new Vector3(Camera.current.pixelWidth, Camera.current.pixelHeight, 0f));
+		float spanH = 0f;
+		float spanV = 0f;
 		if (axisIndex == 0)
 		{
-			num = vector.x - vector2.x;
-			num2 = vector.z - vector2.z;
+			spanH = bottomLeft.x - topRight.x;
+			spanV = bottomLeft.z - topRight.z;
 		}
 		else if (axisIndex == 1)
 		{
-			num = vector.x - vector2.x;
-			num2 = vector.y - vector2.y;
+			spanH = bottomLeft.x - topRight.x;
+			spanV = bottomLeft.y - topRight.y;
 		}
 		else if (axisIndex == 2)
 		{
-			num = vector.z - vector2.z;
-			num2 = vector.y - vector2.y;
+			spanH = bottomLeft.z - topRight.z;
+			spanV = bottomLeft.y - topRight.y;
 		}
 		// Corner order depends on view direction, so the spans are made positive.
-		if (num < 0f)
+		if (spanH < 0f)
 		{
-			num *= -1f;
+			spanH *= -1f;
 		}
-		if (num2 < 0f)
+		if (spanV < 0f)
 		{
-			num2 *= -1f;
+			spanV *= -1f;
 		}
-		this.halfSegs_H = (int)((float)Mathf.Round(num / 0.25f * 0.5f) + 1f);
-		this.halfSegs_V = (int)((float)Mathf.Round(num2 / 0.25f * 0.5f) + 1f);
+		this.halfSegs_H = (int)(Mathf.Round(spanH / 0.25f * 0.5f) + 1f);
+		this.halfSegs_V = (int)(Mathf.Round(spanV / 0.25f * 0.5f) + 1f);
 	}
 
 	/// <summary>
@@ -183,9 +181,9 @@ public class ProGrids : MonoBehaviour
 					this.drawGrid_XZ = true;
 				}
 			}
-			float num = default(float);
-			float num2 = default(float);
-			float num3 = default(float);
+			float offsetX = 0f;
+			float offsetY = 0f;
+			float offsetZ = 0f;
 			if (this.drawGrid_XZ)
 			{
 				Gizmos.color = new Color(0.5f, 0.5f, 0f, 0.5f);
@@ -203,20 +201,20 @@ public class ProGrids : MonoBehaviour
 				this.CalcScreenSegs(0);
 				Gizmos.color = this.gridLineColor_XZ;
 				this.visSegs = 10;
-				num = (float)this.halfSegs_H * -1f;
+				offsetX = this.halfSegs_H * -1f;
 				// The condition "< H + 1" makes this run from -halfSegs_H to +halfSegs_H
 				// inclusive. For example, 41 gives 83 lines, each spanning 2 * halfSegs_V * 0.25
 				// units across the centre.
-				while (num < (float)this.halfSegs_H + 1f)
+				while (offsetX < this.halfSegs_H + 1f)
 				{
-					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x + num * 0.25f, this.gridCenterPos.y, this.gridCenterPos.z - (float)this.halfSegs_V * 0.25f), Vector3.forward * (float)this.halfSegs_V * 2f * 0.25f);
-					num += 1f;
+					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x + offsetX * 0.25f, this.gridCenterPos.y, this.gridCenterPos.z - this.halfSegs_V * 0.25f), Vector3.forward * this.halfSegs_V * 2f * 0.25f);
+					offsetX += 1f;
 				}
-				num3 = (float)this.halfSegs_V * -1f;
-				while (num3 < (float)this.halfSegs_V + 1f)
+				offsetZ = this.halfSegs_V * -1f;
+				while (offsetZ < this.halfSegs_V + 1f)
 				{
-					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x - (float)this.halfSegs_H * 0.25f, this.gridCenterPos.y, this.gridCenterPos.z + num3 * 0.25f), Vector3.right * (float)this.halfSegs_H * 2f * 0.25f);
-					num3 += 1f;
+					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x - this.halfSegs_H * 0.25f, this.gridCenterPos.y, this.gridCenterPos.z + offsetZ * 0.25f), Vector3.right * this.halfSegs_H * 2f * 0.25f);
+					offsetZ += 1f;
 				}
 			}
 			if (this.drawGrid_XY)
@@ -232,17 +230,17 @@ public class ProGrids : MonoBehaviour
 				this.FindGridCenter();
 				this.CalcScreenSegs(1);
 				Gizmos.color = this.gridLineColor_XY;
-				num = (float)this.halfSegs_H * -1f;
-				while (num < (float)this.halfSegs_H + 1f)
+				offsetX = this.halfSegs_H * -1f;
+				while (offsetX < this.halfSegs_H + 1f)
 				{
-					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x + num * 0.25f, this.gridCenterPos.y - (float)this.halfSegs_V * 0.25f, this.gridCenterPos.z), Vector3.up * (float)this.halfSegs_V * 2f * 0.25f);
-					num += 1f;
+					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x + offsetX * 0.25f, this.gridCenterPos.y - this.halfSegs_V * 0.25f, this.gridCenterPos.z), Vector3.up * this.halfSegs_V * 2f * 0.25f);
+					offsetX += 1f;
 				}
-				num2 = (float)this.halfSegs_V * -1f;
-				while (num2 < (float)this.halfSegs_V + 1f)
+				offsetY = this.halfSegs_V * -1f;
+				while (offsetY < this.halfSegs_V + 1f)
 				{
-					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x - (float)this.halfSegs_H * 0.25f, this.gridCenterPos.y + num2 * 0.25f, this.gridCenterPos.z), Vector3.right * (float)this.halfSegs_H * 2f * 0.25f);
-					num2 += 1f;
+					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x - this.halfSegs_H * 0.25f, this.gridCenterPos.y + offsetY * 0.25f, this.gridCenterPos.z), Vector3.right * this.halfSegs_H * 2f * 0.25f);
+					offsetY += 1f;
 				}
 			}
 			if (this.drawGrid_YZ)
@@ -258,17 +256,17 @@ public class ProGrids : MonoBehaviour
 				this.FindGridCenter();
 				this.CalcScreenSegs(2);
 				Gizmos.color = this.gridLineColor_YZ;
-				num3 = (float)this.halfSegs_H * -1f;
-				while (num3 < (float)this.halfSegs_H + 1f)
+				offsetZ = this.halfSegs_H * -1f;
+				while (offsetZ < this.halfSegs_H + 1f)
 				{
-					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x, this.gridCenterPos.y - (float)this.halfSegs_V * 0.25f, this.gridCenterPos.z + num3 * 0.25f), Vector3.up * (float)this.halfSegs_V * 2f * 0.25f);
-					num3 += 1f;
+					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x, this.gridCenterPos.y - this.halfSegs_V * 0.25f, this.gridCenterPos.z + offsetZ * 0.25f), Vector3.up * this.halfSegs_V * 2f * 0.25f);
+					offsetZ += 1f;
 				}
-				num2 = (float)this.halfSegs_V * -1f;
-				while (num2 < (float)this.halfSegs_V + 1f)
+				offsetY = this.halfSegs_V * -1f;
+				while (offsetY < this.halfSegs_V + 1f)
 				{
-					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x, this.gridCenterPos.y + num2 * 0.25f, this.gridCenterPos.z - (float)this.halfSegs_H * 0.25f), Vector3.forward * (float)this.halfSegs_H * 2f * 0.25f);
-					num2 += 1f;
+					Gizmos.DrawRay(new Vector3(this.gridCenterPos.x, this.gridCenterPos.y + offsetY * 0.25f, this.gridCenterPos.z - this.halfSegs_H * 0.25f), Vector3.forward * this.halfSegs_H * 2f * 0.25f);
+					offsetY += 1f;
 				}
 			}
 		}
