@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class FPS_Counter : MonoBehaviour
@@ -48,7 +47,7 @@ public class FPS_Counter : MonoBehaviour
 		this.frames++;
 		if (this.timeleft <= 0f)
 		{
-			this.gui.text = RuntimeServices.op_Addition(string.Empty, (this.accum / (float)this.frames).ToString("f2"));
+			this.gui.text = (this.accum / this.frames).ToString("f2");
 			this.timeleft = this.updateInterval;
 			this.accum = 0f;
 			this.frames = 0;

@@ -1,7 +1,6 @@
 using System;
 using FPSControl.Data;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class JSDataExample
@@ -25,10 +24,10 @@ public class JSPersistentDataExample : MonoBehaviour
 		JSDataExample jsdataExample = null;
 		if (PersistentData.Exists<JSDataExample>(_mClass, _mData))
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Found Persistent Data for ", _mClass), "."), _mData));
+			Debug.Log("Found Persistent Data for " + _mClass + "." + _mData);
 			jsdataExample = PersistentData.Read<JSDataExample>(_mClass, _mData);
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(_mClass, "."), _mData), ".MyString: "), jsdataExample.MyString));
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(_mClass, "."), _mData), ".MyFloat: "), jsdataExample.MyFloat));
+			Debug.Log(_mClass + "." + _mData + ".MyString: " + jsdataExample.MyString);
+			Debug.Log(_mClass + "." + _mData + ".MyFloat: " + jsdataExample.MyFloat);
 		}
 		else
 		{
