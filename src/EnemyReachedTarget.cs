@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class EnemyReachedTarget : MonoBehaviour
 {	
-	public object enemyLayer;
-	public object playerLayer;
+	public int enemyLayer;
+	public int playerLayer;
 	
 	void Start()
 	{
@@ -18,7 +18,7 @@ public class EnemyReachedTarget : MonoBehaviour
 		GameObject go = target.gameObject;
 		
 		//If the trigger is an Enemy
-		if(object.Equals(go.layer, enemyLayer))
+		if(go.layer == enemyLayer)
 		{
 			Variables.npcCounter += 1;
 			CharacterClonner.createRandomRunningChar();
@@ -28,7 +28,7 @@ public class EnemyReachedTarget : MonoBehaviour
 		}
 		
 		//If the trigger is the player
-		if (object.Equals(go.layer, playerLayer))
+		if (go.layer == playerLayer)
 		{
 			if (Variables.canEnterAlep == true)
 				Variables.endOption = 2;

@@ -19,7 +19,7 @@ public class GameGUI : MonoBehaviour
 	public FPSControlPlayer playerMovements;
 	
 	//Language
-	public object language;
+	public int language;
 	
 	void Start()
 	{
@@ -42,7 +42,7 @@ public class GameGUI : MonoBehaviour
 		UpdatesTimer ();
 		
 		//Updates the UI Objects
-		if (object.Equals(language, 0))
+		if (language == 0)
 		{
 			professores_feridos.text = Variables.deadNPCs + " professores feridos";
 			professores_salvos.text = Variables.npcCounter + " professores entraram na Alep";
@@ -159,7 +159,7 @@ public class GameGUI : MonoBehaviour
 		PlayerPrefs.SetInt("saved npcs", Variables.npcCounter);
 		PlayerPrefs.SetInt ("end option", Variables.endOption);
 		
-		if (object.Equals(language, 0))
+		if (language == 0)
 			Application.LoadLevel(4);
 		else
 			Application.LoadLevel(10);
