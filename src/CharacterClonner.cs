@@ -56,7 +56,7 @@ public class CharacterClonner : MonoBehaviour
 	
 	
 	
-	public static bool verifyIfPositionIsFree(Vector3 center)
+	public static bool verifyIfPositionIsTaken(Vector3 center)
 	{
 		Collider[] colliders = Physics.OverlapSphere(center, 0.2f);
 		if (colliders.Length == 0)
@@ -72,7 +72,7 @@ public class CharacterClonner : MonoBehaviour
 		//Searching adequate position for the generated object
 		do
 			ret = new Vector3(Random.Range(200,220), 0.5f, Random.Range(220,300));
-		while (verifyIfPositionIsFree (ret) == true);
+		while (verifyIfPositionIsTaken (ret) == true);
 		
 		return ret;
 	}
